@@ -18,11 +18,14 @@ namespace Sample145862.Controllers
         public static List<Orders> order = new List<Orders>();
 
         /// <summary>
-        /// Appends 1000 orders on each call without clearing, so every visit to GridFeatures grows
-        /// the list again.
+        /// Fills the list with 1000 orders on the first call; later calls leave it as it is.
         /// </summary>
         public List<Orders> BindDataSource()
         {
+            if (order.Count > 0)
+            {
+                return order;
+            }
 
             int n = 10000;
             int child = 0;
@@ -94,7 +97,7 @@ namespace Sample145862.Controllers
 
         public class DataResult
         {
-            public IEnumerable<OrdersView> result { get; set; }
+            public IEnumerable<Orders> result { get; set; }
             public int count { get; set; }
         }
 
@@ -157,11 +160,12 @@ namespace Sample145862.Controllers
         public ActionResult Update(Orders value)
         {
             var ord = order.Where(or => or.OrderID == value.OrderID).FirstOrDefault();
-            // OrderDate and Verified are not copied and keep their old values.
             ord.OrderID = value.OrderID;
             ord.EmployeeID = value.EmployeeID;
             ord.CustomerID = value.CustomerID;
             ord.ShipCity = value.ShipCity;
+            ord.OrderDate = value.OrderDate;
+            ord.Verified = value.Verified;
             return Json(value);
         }
 

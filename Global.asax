@@ -1,0 +1,1 @@
+<%@ Application Inherits="Sample145862.MvcApplication" %>
