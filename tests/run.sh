@@ -1,6 +1,6 @@
 #!/bin/bash
 # Builds, serves the site on a spare port and checks what a user and the grid see.
-cd "$(dirname "$0")/.." && dotnet build -nologo -v q >/dev/null || exit 1
+cd "$(dirname "$0")/.." && dotnet build -nologo -v q || exit 1
 export PORT=$((RANDOM % 1000 + 20000)) pass=0 fail=0
 setsid bash start.sh >obj/site.log 2>&1 &
 trap "kill -- -$!" EXIT
