@@ -55,9 +55,12 @@ namespace Sample145862.Controllers
 
         public ActionResult GridFeatures()
         {
-            BindDataSource();
-            // ToList hands the view a copy, so later edits to the static list don't change it.
-            ViewBag.datasource = order.ToList();
+            lock (order)
+            {
+                BindDataSource();
+                // ToList hands the view a copy, so later edits to the static list don't change it.
+                ViewBag.datasource = order.ToList();
+            }
             ViewBag.dataSource2 = new NorthwindDataContext().EmployeeViews.ToList();
             return View();
         }
@@ -104,7 +107,9 @@ namespace Sample145862.Controllers
         public ActionResult UrlDataSource(DataManager dm)
         {
             // Works on a copy, so sorting and filtering never reorder the shared list.
-            IEnumerable orders = order.ToList();
+            IEnumerable orders;
+            lock (order)
+                orders = order.ToList();
             DataOperations operation = new DataOperations();
             List<string> groupByColumns = new List<string>();
             if (dm.Search != null && dm.Search.Count > 0)
@@ -159,26 +164,35 @@ namespace Sample145862.Controllers
 
         public ActionResult Update(Orders value)
         {
-            var ord = order.Where(or => or.OrderID == value.OrderID).FirstOrDefault();
-            ord.OrderID = value.OrderID;
-            ord.EmployeeID = value.EmployeeID;
-            ord.CustomerID = value.CustomerID;
-            ord.ShipCity = value.ShipCity;
-            ord.OrderDate = value.OrderDate;
-            ord.Verified = value.Verified;
-            return Json(value);
+            lock (order)
+            {
+                var ord = order.Where(or => or.OrderID == value.OrderID).FirstOrDefault();
+                if (ord == null)
+                    return HttpNotFound();
+                ord.OrderID = value.OrderID;
+                ord.EmployeeID = value.EmployeeID;
+                ord.CustomerID = value.CustomerID;
+                ord.ShipCity = value.ShipCity;
+                ord.OrderDate = value.OrderDate;
+                ord.Verified = value.Verified;
+                return Json(value);
+            }
         }
 
         public ActionResult Insert(Orders value)
         {
-            // Inserting at Count appends to the end.
-            order.Insert(order.Count, value);
-            return Json(order);
+            lock (order)
+            {
+                // Inserting at Count appends to the end.
+                order.Insert(order.Count, value);
+                return Json(order.ToList());
+            }
         }
         public ActionResult Delete(int key)
         {
             // With no match, Remove gets null and the list stays unchanged.
-            order.Remove(order.Where(or => or.OrderID == int.Parse(key.ToString())).FirstOrDefault());
+            lock (order)
+                order.Remove(order.Where(or => or.OrderID == int.Parse(key.ToString())).FirstOrDefault());
             return Json(key);
         }
 

@@ -1,5 +1,4 @@
-// Stand-in for Syncfusion Essential JS 1's server-side data classes: DataManager binds the grid's
-// query, DataOperations runs its steps on any list by property name.
+// Stand-in for Essential JS 1's server data classes: they run the grid's query on any list.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -12,9 +12,9 @@ $.fn.ejGrid = function (o) {
     }
 
     function load() {
-        post(dm.url, { requiresCounts: true, skip: page * 12 - 12, take: 12, sorted,
+        post(dm.url, { skip: page * 12 - 12, take: 12, sorted,
             search: search ? [{ fields: cols.map(c => c.field), operator: "contains", key: search, ignoreCase: true }] : [],
-            aggregates: o.summaryRows[0].summaryColumns.map(s => ({ type: s.summaryType, field: s.dataMember })) }, draw);
+            aggregates: o.summaryRows[0].summaryColumns.map(s => ({ field: s.dataMember })) }, draw);
     }
 
     const editRow = d => $("<tr>").append(cols.map(c => $("<td>").append((c.foreignKeyField
@@ -25,11 +25,11 @@ $.fn.ejGrid = function (o) {
         const pages = Math.ceil(r.count / 12) || 1, table = $("<table border=1>"), act = {
             add: () => { adding = true; table.find("tr:first").after(editRow({})); },
             edit: () => table.find("tr").eq(sel + 1).replaceWith(editRow(rows[sel])),
-            delete: () => post(dm.removeUrl, { key: rows[sel][key], keyColumn: key, action: "remove" }),
+            delete: () => post(dm.removeUrl, { key: rows[sel][key] }),
             update: () => {
                 const value = {};
                 table.find("[name]").each((i, e) => { value[e.name] = $(e).val(); });
-                post(adding ? dm.insertUrl : dm.updateUrl, { value, action: adding ? "insert" : "update", keyColumn: key, key: value[key] });
+                post(adding ? dm.insertUrl : dm.updateUrl, { value });
             },
             cancel: load,
             previous: () => go(Math.max(page - 1, 1)),
