@@ -183,8 +183,7 @@ namespace Sample145862.Controllers
         {
             lock (order)
             {
-                // Inserting at Count appends to the end.
-                order.Insert(order.Count, value);
+                order.Add(value);
                 return Json(order.ToList());
             }
         }
@@ -192,7 +191,7 @@ namespace Sample145862.Controllers
         {
             // With no match, Remove gets null and the list stays unchanged.
             lock (order)
-                order.Remove(order.Where(or => or.OrderID == int.Parse(key.ToString())).FirstOrDefault());
+                order.Remove(order.Where(or => or.OrderID == key).FirstOrDefault());
             return Json(key);
         }
 
