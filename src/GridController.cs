@@ -28,7 +28,7 @@ namespace Sample145862.Controllers
             }
 
             int n = 10000;
-            int child = 0;
+            int employeeId = 0;
 
             // Each pass adds IDs n+1..n+10. The first pass gives 10001..10010 and the last gives
             // 10991..11000.
@@ -36,18 +36,18 @@ namespace Sample145862.Controllers
             {
                 // EmployeeID repeats within a block of ten. The first block gives
                 // 1,2,2,4,4,6,7,8,9,10.
-                order.Add(new Orders(n + 1, child + 1, "VINET", "Reims", new DateTime(1991, 05, 15), true));
-                order.Add(new Orders(n + 2, child + 2, "VICTE", "Munster", new DateTime(1990, 04, 04), false));
-                order.Add(new Orders(n + 3, child + 2, "VINET", "Berlin", new DateTime(1957, 11, 30), true));
-                order.Add(new Orders(n + 4, child + 4, "VICTE", "Mexico", new DateTime(1930, 10, 22), true));
-                order.Add(new Orders(n + 5, child + 4, "FRGYE", "Colchester", new DateTime(1953, 02, 18), false));
-                order.Add(new Orders(n + 6, child + 6, "HANAR", "Lyon", new DateTime(1995, 10, 22), true));
-                order.Add(new Orders(n + 7, child + 7, "RICSU", "Bern", new DateTime(1999, 05, 29), false));
-                order.Add(new Orders(n + 8, child + 8, "WELLI", "Graz", new DateTime(2000, 01, 01), true));
-                order.Add(new Orders(n + 9, child + 9, "ERNSH", "Seattle", new DateTime(1996, 08, 08), true));
-                order.Add(new Orders(n + 10, child + 10, "CENTC", "Oulu", new DateTime(2005, 03, 15), true));
+                order.Add(new Orders(n + 1, employeeId + 1, "VINET", "Reims", new DateTime(1991, 05, 15), true));
+                order.Add(new Orders(n + 2, employeeId + 2, "VICTE", "Munster", new DateTime(1990, 04, 04), false));
+                order.Add(new Orders(n + 3, employeeId + 2, "VINET", "Berlin", new DateTime(1957, 11, 30), true));
+                order.Add(new Orders(n + 4, employeeId + 4, "VICTE", "Mexico", new DateTime(1930, 10, 22), true));
+                order.Add(new Orders(n + 5, employeeId + 4, "FRGYE", "Colchester", new DateTime(1953, 02, 18), false));
+                order.Add(new Orders(n + 6, employeeId + 6, "HANAR", "Lyon", new DateTime(1995, 10, 22), true));
+                order.Add(new Orders(n + 7, employeeId + 7, "RICSU", "Bern", new DateTime(1999, 05, 29), false));
+                order.Add(new Orders(n + 8, employeeId + 8, "WELLI", "Graz", new DateTime(2000, 01, 01), true));
+                order.Add(new Orders(n + 9, employeeId + 9, "ERNSH", "Seattle", new DateTime(1996, 08, 08), true));
+                order.Add(new Orders(n + 10, employeeId + 10, "CENTC", "Oulu", new DateTime(2005, 03, 15), true));
                 n += 10;
-                child += 10;
+                employeeId += 10;
             }
 
             return order;
@@ -61,7 +61,7 @@ namespace Sample145862.Controllers
                 // ToList hands the view a copy, so later edits to the static list don't change it.
                 ViewBag.datasource = order.ToList();
             }
-            ViewBag.dataSource2 = new NorthwindDataContext().EmployeeViews.ToList();
+            ViewBag.employees = new NorthwindDataContext().EmployeeViews.ToList();
             return View();
         }
 
@@ -75,11 +75,11 @@ namespace Sample145862.Controllers
             {
             }
 
-            public Orders(long OrderID, int EmployeeID, string CustomerId, string ShipCity, DateTime OrderDate, bool Verified)
+            public Orders(long OrderID, int EmployeeID, string CustomerID, string ShipCity, DateTime OrderDate, bool Verified)
             {
                 this.OrderID = OrderID;
                 this.EmployeeID = EmployeeID;
-                this.CustomerID = CustomerId;
+                this.CustomerID = CustomerID;
                 this.ShipCity = ShipCity;
                 this.OrderDate = OrderDate;
                 this.Verified = Verified;
@@ -111,7 +111,7 @@ namespace Sample145862.Controllers
             lock (order)
                 orders = order.ToList();
             DataOperations operation = new DataOperations();
-            List<string> groupByColumns = new List<string>();
+            List<string> aggregateColumns = new List<string>();
             if (dm.Search != null && dm.Search.Count > 0)
             {
                 orders = operation.PerformSearching(orders, dm.Search);  //Searching
@@ -129,12 +129,12 @@ namespace Sample145862.Controllers
             if (dm.Aggregates != null)
             {
                 for (int i = 0; i < dm.Aggregates.Count; i++)
-                    groupByColumns.Add(dm.Aggregates[i].Field);
+                    aggregateColumns.Add(dm.Aggregates[i].Field);
             }
 
             // Aggregates run on the filtered set before paging, so totals cover every match and
             // not just the page.
-            aggregate = operation.PerformSelect(orders, groupByColumns);
+            aggregate = operation.PerformSelect(orders, aggregateColumns);
 
             // The count is taken before Skip/Take, so the grid can size its pager.
             int count = orders.Cast<Orders>().Count();
@@ -153,12 +153,12 @@ namespace Sample145862.Controllers
             get
             {
                 List<string> val = new NorthwindDataContext().EmployeeViews.Select(x => x.FirstName).Distinct().ToList();
-                List<object> _fruits = new List<object>();
+                List<object> names = new List<object>();
                 foreach (string p in val)
                 {
-                    _fruits.Add(new { Name = p, code = p });
+                    names.Add(new { Name = p, code = p });
                 }
-                return _fruits;
+                return names;
             }
         }
 
